@@ -52,7 +52,7 @@ public class BoatsWithShooterController : NPCAlly {
     }
 
 
-    void OnCollisinEnter(Collision collision) {
+    void OnCollisionEnter(Collision collision) {
         if(collision.gameObject.tag.Equals("Player")){
       
             Instantiate(Resources.Load("Effects/BoatHitEffect"), NPCTransform.position, NPCTransform.rotation);

@@ -49,7 +49,7 @@ public class DolphinController : NPCAlly {
             if(!isDetected){
                 
                 isDetected=true;
-                CancelInvoke("SlowDownSwimSpeed");
+                CancelInvoke("SlowDown");
             }
             // The target keeps the player's own height, so LookAt only turns the player
             // horizontally toward the dolphin.

@@ -45,7 +45,7 @@ public class TropicalController : NPCAlly {
             if(!isDetected){
                 
                 isDetected=true;
-                CancelInvoke("SlowDownSwimSpeed");
+                CancelInvoke("SlowDown");
             }
             // The player's own height is kept, so LookAt only turns the player horizontally.
             Vector3 target=new Vector3(this.transform.position.x,obj.transform.position.y,this.transform.position.z);

@@ -1,0 +1,11 @@
+using UnityEngine;
+
+public class LoadingController : MonoBehaviour
+{
+	public GameObject loadingScreen;
+
+	public void showLoadingScreen()
+	{
+		loadingScreen.SetActive(true);
+	}
+}

@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class PauseResume : MonoBehaviour
+{
+	public void pauseGame()
+	{
+		Time.timeScale = 0f;
+	}
+}

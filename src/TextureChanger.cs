@@ -1,0 +1,11 @@
+using UnityEngine;
+
+public class TextureChanger : MonoBehaviour
+{
+	public Texture[] textures;
+
+	public void changeTexture(int index)
+	{
+		GetComponent<Renderer>().material.mainTexture = textures[index];
+	}
+}

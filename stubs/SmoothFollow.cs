@@ -1,0 +1,17 @@
+// Stands in for the SmoothFollow camera-follow script: the camera sits behind and above its target.
+using UnityEngine;
+
+public class SmoothFollow : MonoBehaviour
+{
+	public Transform target;
+	public float distance = 10f;
+	public float height = 5f;
+
+	void LateUpdate()
+	{
+		if (!target)
+			return;
+		transform.position = target.position - target.forward * distance + Vector3.up * height;
+		transform.LookAt(target);
+	}
+}
