@@ -17,15 +17,15 @@ public static class Builders
     {
         Host.RegisterScene(Gameplay, BuildGameplay);
         Host.RegisterScene(Menu, BuildMenu);
-        Host.RegisterPrefab("uGUIMenus/FeedPlayer", () => { GameObject g = Root("FeedPlayer"); On<CanvasGroup>(g).alpha = 0f; On<FeedPlayerController>(g); return g; });
+        Host.RegisterPrefab("uGUIMenus/FeedPlayer", () => { GameObject g = Root("FeedPlayer"); On<CanvasGroup>(g).alpha = 0f; On<FeedPlayerController>(g); return Ready(g); });
         Host.RegisterPrefab("Referrer", Referrer);
-        Host.RegisterPrefab("uGUIMenus/QuestPickPanel", () => Root("QuestPickPanel", "QuestPickPanel"));
+        Host.RegisterPrefab("uGUIMenus/QuestPickPanel", () => Ready(Root("QuestPickPanel", "QuestPickPanel")));
         Host.RegisterPrefab("uGUIMenus/QuestComplete", QuestComplete);
         Host.RegisterPrefab("uGUIMenus/LevelComplete", () => Panel<LevelCompleteListener>("LevelComplete", "btn_Home", "btn_Retry", "btn_Next", "btn_Close"));
         Host.RegisterPrefab("uGUIMenus/LevelFail", () => Panel<LevelFailListener>("LevelFail", "btn_Home", "btn_Retry", "btn_Skip"));
         Host.RegisterPrefab("uGUIMenus/LevelExit", () => Buttons<LevelExitListener>(Root("LevelExit", "LevelExit"), "btn_Resume", "btn_Restart", "btn_Home", "btn_Cancel"));
-        Host.RegisterPrefab("uGUIMenus/LockedLevelUnlock", () => Root("LockedLevelUnlock", "LockedLevelUnlock"));
-        Host.RegisterPrefab("uGUIMenus/OutOfCoins", () => Root("OutOfCoins", "OutOfCoins"));
+        Host.RegisterPrefab("uGUIMenus/LockedLevelUnlock", () => Ready(Root("LockedLevelUnlock", "LockedLevelUnlock")));
+        Host.RegisterPrefab("uGUIMenus/OutOfCoins", () => Ready(Root("OutOfCoins", "OutOfCoins")));
         Host.RegisterPrefab("uGUIMenus/LevelSettings", LevelSettings);
         Host.RegisterPrefab("uGUIMenus/RateUs", RateUsPrompt);
         Host.RegisterPrefab("uGUIMenus/RateUsStars", RateUsStars);

@@ -49,8 +49,8 @@ public class DolphinController : NPCAlly {
             if(!isDetected){
                 
                 isDetected=true;
-                CancelInvoke("SlowDown");
             }
+            CancelInvoke("SlowDown");
             // The target keeps the player's own height, so LookAt only turns the player
             // horizontally toward the dolphin.
             Vector3 target=new Vector3(this.transform.position.x,obj.transform.position.y,this.transform.position.z);

@@ -45,8 +45,8 @@ public class TropicalController : NPCAlly {
             if(!isDetected){
                 
                 isDetected=true;
-                CancelInvoke("SlowDown");
             }
+            CancelInvoke("SlowDown");
             // The player's own height is kept, so LookAt only turns the player horizontally.
             Vector3 target=new Vector3(this.transform.position.x,obj.transform.position.y,this.transform.position.z);
             obj.transform.LookAt(target);

@@ -37,7 +37,11 @@ namespace UnityEngine
         // Clears the scene, time, invokes and coroutines; registrations stay.
         public static void Reset()
         {
-            foreach (GameObject g in scene) g.destroyed = true;
+            foreach (GameObject g in scene)
+            {
+                g.destroyed = true;
+                foreach (Component c in g.components) c.destroyed = true;
+            }
             scene.Clear();
             invokes.Clear();
             routines.Clear();
