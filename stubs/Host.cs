@@ -267,12 +267,18 @@ namespace UnityEngine
 
         // Copies an object with its components and children, as Unity's Instantiate does: scripts get their
         // public and [SerializeField] fields, and references inside the copied hierarchy point into the copy.
-        internal static T Clone<T>(T original) where T : Object
+        internal static T Clone<T>(T original, Vector3? position = null, Quaternion? rotation = null) where T : Object
         {
             GameObject source = original as GameObject ?? ((Component)(Object)original).gameObject;
             Dictionary<Object, Object> map = new Dictionary<Object, Object>();
             GameObject copy = CloneTree(source, null, map);
             copy.name = source.name + "(Clone)";
+            // As in Unity, the copy is placed before it wakes.
+            if (position.HasValue)
+            {
+                copy.transform.position = position.Value;
+                copy.transform.rotation = rotation.Value;
+            }
             foreach (Component c in map.Values.OfType<Component>()) Remap(c, map);
             if (copy.activeInHierarchy) AwakeTree(copy);
             return (T)map[original];

@@ -37,11 +37,7 @@ namespace UnityEngine
         public static T Instantiate<T>(T original) where T : Object { return Host.Clone(original); }
         public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object
         {
-            T copy = Host.Clone(original);
-            Transform t = copy is GameObject ? ((GameObject)(Object)copy).transform : ((Component)(Object)copy).transform;
-            t.position = position;
-            t.rotation = rotation;
-            return copy;
+            return Host.Clone(original, position, rotation);
         }
         public static void Destroy(Object obj) { Destroy(obj, 0f); }
         public static void Destroy(Object obj, float t) { if (obj) Host.ScheduleDestroy(obj, t); }
