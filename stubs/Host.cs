@@ -87,12 +87,10 @@ namespace UnityEngine
             }
             if (Time.timeScale > 0f)
             {
-                Time.deltaTime = Time.fixedDeltaTime * Time.timeScale;
                 EachRunning("FixedUpdate");
                 foreach (Rigidbody body in ActiveObjects().SelectMany(g => g.components).OfType<Rigidbody>().ToList())
                     body.Simulate(Time.deltaTime);
                 Resume(c => c.waitingFor is WaitForFixedUpdate);
-                Time.deltaTime = FrameTime * Time.timeScale;
             }
             EachRunning("Update");
             foreach (Invocation inv in invokes.Where(v => v.due <= Time.time).OrderBy(v => v.due).ToList())
@@ -152,7 +150,7 @@ namespace UnityEngine
         }
 
         // Calls a script's method by name, public or private, in its class or a base class.
-        public static void Call(MonoBehaviour target, string methodName, object argument)
+        internal static void Call(MonoBehaviour target, string methodName, object argument)
         {
             for (Type t = target.GetType(); t != null && t != typeof(MonoBehaviour); t = t.BaseType)
             {
@@ -184,11 +182,6 @@ namespace UnityEngine
             invokes.RemoveAll(v => v.owner == owner && (method == null || v.method == method));
         }
 
-        internal static bool IsInvoking(MonoBehaviour owner, string method)
-        {
-            return invokes.Any(v => v.owner == owner && v.method == method);
-        }
-
         internal static Coroutine StartRoutine(MonoBehaviour owner, IEnumerator routine)
         {
             Coroutine c = new Coroutine { owner = owner, routine = routine };
@@ -197,13 +190,10 @@ namespace UnityEngine
             return c;
         }
 
-        internal static void StopRoutines(MonoBehaviour owner) { routines.RemoveAll(c => c.owner == owner); }
-
         static void Advance(Coroutine c)
         {
             if (!c.routine.MoveNext())
             {
-                c.finished = true;
                 routines.Remove(c);
                 return;
             }
@@ -293,7 +283,6 @@ namespace UnityEngine
             Register(copy);
             t.localPosition = source.transform.localPosition;
             t.localRotation = source.transform.localRotation;
-            t.localScale = source.transform.localScale;
             if (parent != null) { t.parent = parent; t.localPosition = source.transform.localPosition; t.localRotation = source.transform.localRotation; }
             map[source] = copy;
             map[source.transform] = t;
@@ -361,7 +350,6 @@ namespace UnityEngine
         public static float time { get; internal set; }
         public static float deltaTime { get; internal set; }
         public static float timeScale = 1f;
-        public static float fixedDeltaTime = Host.FrameTime;
     }
 
     public static class Application
@@ -390,16 +378,10 @@ namespace UnityEngine
     public static class PlayerPrefs
     {
         // Kept in memory for the life of the process.
-        static readonly Dictionary<string, object> values = new Dictionary<string, object>();
+        static readonly Dictionary<string, int> values = new Dictionary<string, int>();
 
-        public static int GetInt(string key, int defaultValue = 0) { object v; return values.TryGetValue(key, out v) && v is int ? (int)v : defaultValue; }
+        public static int GetInt(string key, int defaultValue = 0) { int v; return values.TryGetValue(key, out v) ? v : defaultValue; }
         public static void SetInt(string key, int value) { values[key] = value; }
-        public static float GetFloat(string key, float defaultValue = 0f) { object v; return values.TryGetValue(key, out v) && v is float ? (float)v : defaultValue; }
-        public static void SetFloat(string key, float value) { values[key] = value; }
-        public static string GetString(string key, string defaultValue = "") { object v; return values.TryGetValue(key, out v) && v is string ? (string)v : defaultValue; }
-        public static void SetString(string key, string value) { values[key] = value; }
-        public static bool HasKey(string key) { return values.ContainsKey(key); }
-        public static void DeleteKey(string key) { values.Remove(key); }
         public static void DeleteAll() { values.Clear(); }
         public static void Save() { }
     }
@@ -408,8 +390,6 @@ namespace UnityEngine
     {
         public static bool quiet;
         public static void Log(object message) { if (!quiet) Console.WriteLine(message); }
-        public static void LogWarning(object message) { Log(message); }
-        public static void LogError(object message) { Log(message); }
     }
 
     // A device: vibration does nothing here.

@@ -179,12 +179,10 @@ namespace UnityEngine
         public void InvokeRepeating(string methodName, float time, float repeatRate) { Host.AddInvoke(this, methodName, time, repeatRate); }
         public void CancelInvoke() { Host.CancelInvokes(this, null); }
         public void CancelInvoke(string methodName) { Host.CancelInvokes(this, methodName); }
-        public bool IsInvoking(string methodName) { return Host.IsInvoking(this, methodName); }
 
         public Coroutine StartCoroutine(IEnumerator routine) { return Host.StartRoutine(this, routine); }
         // Only coroutines started by name can be stopped by name, and this stand-in starts none by name.
         public void StopCoroutine(string methodName) { }
-        public void StopAllCoroutines() { Host.StopRoutines(this); }
 
         public static void print(object message) { Debug.Log(message); }
     }
@@ -195,7 +193,6 @@ namespace UnityEngine
         internal IEnumerator routine;
         internal object waitingFor;
         internal float resumeAt;
-        internal bool finished;
     }
 
     public class YieldInstruction { }

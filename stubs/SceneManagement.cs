@@ -2,8 +2,5 @@
 // through Application.LoadLevel.
 namespace UnityEngine.SceneManagement
 {
-    public static class SceneManager
-    {
-        public static void LoadScene(string sceneName) { Application.LoadLevel(sceneName); }
-    }
+    public static class SceneManager { }
 }

@@ -1,4 +1,4 @@
-// Stand-in for Unity's Transform: position and rotation in a parent hierarchy (scale is kept but not applied).
+// Stand-in for Unity's Transform: position and rotation in a parent hierarchy.
 using System.Collections.Generic;
 
 namespace UnityEngine
@@ -9,7 +9,6 @@ namespace UnityEngine
         internal List<Transform> children = new List<Transform>();
         public Vector3 localPosition;
         public Quaternion localRotation = Quaternion.identity;
-        public Vector3 localScale = Vector3.one;
 
         public Transform parent
         {
@@ -44,7 +43,6 @@ namespace UnityEngine
         }
 
         public Vector3 eulerAngles { get { return rotation.eulerAngles; } set { rotation = Quaternion.Euler(value); } }
-        public Vector3 localEulerAngles { get { return localRotation.eulerAngles; } set { localRotation = Quaternion.Euler(value); } }
         public Vector3 forward { get { return rotation * Vector3.forward; } }
         public Vector3 up { get { return rotation * Vector3.up; } }
         public Vector3 right { get { return rotation * Vector3.right; } }
@@ -57,7 +55,6 @@ namespace UnityEngine
                 if (child.name == childName) return child;
             return null;
         }
-        public Transform Find(string childName) { return FindChild(childName); }
 
         // Translate and Rotate work in the object's own space, as Unity's defaults do.
         public void Translate(Vector3 translation) { position += rotation * translation; }
