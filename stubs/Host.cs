@@ -328,7 +328,7 @@ namespace UnityEngine
                 object value = f.GetValue(c);
                 Object o = value as Object;
                 Object mapped;
-                if (!ReferenceEquals(o, null) && !(c is Transform) && f.Name != "<gameObject>k__BackingField" && map.TryGetValue(o, out mapped))
+                if (!ReferenceEquals(o, null) && !(c is Transform) && map.TryGetValue(o, out mapped))
                     f.SetValue(c, mapped);
                 Array array = value as Array;
                 if (array != null && !(c is Transform) && IsSerialized(f))
