@@ -177,6 +177,8 @@ public static class Builders
         hud.jumpBtn = Group(hudObject, "JumpButton");
         hud.attackBtn = Group(hudObject, "AttackButton");
         On<Text>(Child(hudObject, "lbl_TimeHUD", Vector3.zero, "lbl_TimeHUD"));
+        foreach (CanvasGroup hidden in new[] { hud.playerHealthPanel, hud.enemyHealthPanel, hud.bloodyScreen, hud.tutorialChallengePanel })
+            hidden.alpha = 0f;
         Ready(hudObject);
 
         GameObject joystick = Ready(Root("Joystick", "Joystick"));
@@ -185,7 +187,9 @@ public static class Builders
         GameObject player = Root("Player", "Player");
         player.transform.position = new Vector3(0f, 110f, 0f);
         On<CharacterController>(player);
-        On<Rigidbody>(player).useGravity = false;
+        Rigidbody playerBody = On<Rigidbody>(player);
+        playerBody.useGravity = false;
+        playerBody.drag = 2f;
         On<Animator>(player);
         On<ParticleSystem>(Child(player, "SurfaceWaterEffect"));
         On<ParticleSystem>(Child(player, "UnderSurfaceWaterEffect"));
@@ -231,10 +235,9 @@ public static class Builders
         On<LoadingController>(loading).loadingScreen = loadingScreen;
         Ready(loading);
 
-        GameObject arrow = Root("AlignedArrow", "AlignedArrow");
+        GameObject arrow = Child(player, "AlignedArrow", new Vector3(0f, 4f, 4f), "AlignedArrow");
         On<MeshRenderer>(Child(arrow, "ArrowMesh"));
         On<ArrowDirectionController>(arrow);
-        Ready(arrow);
 
         GameObject levelStart = Root("LevelStartPanel", "LevelStart");
         On<MissionObjectiveDisplay>(levelStart).missionObjective = Label(levelStart, "Objective");
@@ -334,7 +337,7 @@ public static class Builders
         boat.anim = new RuntimeAnimatorController { name = "Swim" };
         boat.Idle_Anim = new RuntimeAnimatorController { name = "Idle" };
         boat.avataranim = new Avatar { name = "Woman" };
-        Child(g, "Woman", new Vector3(0f, 1f, 0f));
+        Child(g, "Woman", new Vector3(0f, 1f, 0f), "Human");
         Child(g, "boat");
         Arrow3D(g);
         return g;

@@ -14,7 +14,8 @@ public class GameManager : SingeltonBase<GameManager> {
 	public void ChangeState(SoundState soundState, GameState gameState) {
 		ChangeState(soundState);
 		bool entering = gameState != currentGameState;
-		previousGameState = currentGameState;
+		if (entering)
+			previousGameState = currentGameState;
 		currentGameState = gameState;
 		// A panel opens when its state is entered; coming back to the state (e.g. from the rate
 		// prompt to LEVELCOMPLETE) keeps the panel already open.
@@ -26,7 +27,8 @@ public class GameManager : SingeltonBase<GameManager> {
 			case GameState.LOCKEDLEVELUNLOCK: panel = "LockedLevelUnlock"; break;
 			case GameState.OUTOFCOINS: panel = "OutOfCoins"; break;
 		}
-		if (entering && panel != null)
+		// The panels belong to the gameplay scene.
+		if (entering && panel != null && Application.loadedLevelName == "Killer_Whale_Sim2")
 			Instantiate(Resources.Load("uGUIMenus/" + panel));
 	}
 

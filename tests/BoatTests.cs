@@ -29,6 +29,11 @@ public class BoatTests : GameTest
         Assert.NotNull(woman.GetComponent<HumanController>());
         Assert.False(boat);
         Assert.False(hull);
+        Touch(woman.gameObject, PlayerBody);
+        woman.position = Player.transform.position + Player.transform.forward * 3f;
+        Hud.OnAttackDown();
+        Host.Step();
+        Assert.Equal(woman, Camera.main.GetComponent<SmoothFollow>().target);
     }
 
     [Fact]

@@ -88,6 +88,8 @@ public class CreatureTests : GameTest
         Host.Step();
         Assert.Equal(0.93f, Hud.playerHealthBar.fillAmount, 3);
         Assert.True(Player.GetComponent<Rigidbody>().velocity.z < 0f);
+        Host.Run(3f);
+        Assert.True(Player.GetComponent<Rigidbody>().velocity.magnitude < 0.01f);
     }
 
     [Fact]

@@ -19,6 +19,7 @@ public class HudTests : GameTest
     public void LevelDescriptionFadesInAndOutAndTheIntroCancelShowsTheTutorial()
     {
         PlayLevel(0, Constants.LevelType.HUMAN_KILLING);
+        Assert.All(new[] { Hud.playerHealthPanel, Hud.enemyHealthPanel, Hud.bloodyScreen, Hud.tutorialChallengePanel }, panel => Assert.Equal(0f, panel.alpha));
         Assert.Equal(Constants.LEVEL_DESCRIPTION[0], Hud.levelDescription.text);
         Assert.Equal("3", Hud.killCount.text);
         Host.Run(0.5f);
@@ -167,6 +168,7 @@ public class HudTests : GameTest
         Hint.EnableHintArrow();
         Host.Step();
         AssertPointsAt(far);
+        Assert.True(Vector3.Distance(Player.transform.position, GameObject.FindWithTag("AlignedArrow").transform.position) < 10f);
         Hint.HideArrow();
         Assert.False(GameObject.Find("ArrowMesh").GetComponent<MeshRenderer>().enabled);
         Assert.False(Variables.hintActive);

@@ -146,6 +146,12 @@ public class MenuTests : GameTest, System.IDisposable
         UserPrefs.Load();
     }
 
+    static void CancelSettings()
+    {
+        GameObject.FindWithTag("LevelSettings").transform.FindChild("btn_Cancel").GetComponent<LevelSettingsListener>().BtnOnClick();
+        Host.Step();
+    }
+
     [Fact]
     public void SettingsTogglesFlipSaveSwapIconsAndMuteThenCancelReturns()
     {
@@ -159,10 +165,18 @@ public class MenuTests : GameTest, System.IDisposable
         Assert.Equal("sound-off", Icon("SoundToggle"));
         Assert.Equal("music-off", Icon("MusicToggle"));
         Assert.True(SoundManager.Instance.GetComponentsInChildren<AudioSource>()[1].mute);
-        GameObject.FindWithTag("LevelSettings").transform.FindChild("btn_Cancel").GetComponent<LevelSettingsListener>().BtnOnClick();
-        Host.Step();
+        CancelSettings();
         Assert.Null(GameObject.FindWithTag("LevelSettings"));
         Assert.Equal(GameManager.GameState.GAMEPLAY, GameManager.Instance.GetCurrentGameState());
+        PlayLevel(0, Constants.LevelType.HUMAN_KILLING);
+        Camera.main.GetComponent<GameOverManager>().LevelComplete();
+        Host.Step();
+        GameObject.FindWithTag("LevelComplete").GetComponent<LevelCompleteListener>().onHomeBtnClick();
+        Host.Step();
+        Object.Instantiate(Resources.Load("uGUIMenus/LevelSettings"));
+        Host.Step();
+        CancelSettings();
+        Assert.Null(GameObject.FindWithTag("LevelComplete"));
     }
 
     [Fact]

@@ -29,6 +29,7 @@ public class PanelTests : GameTest
         Assert.Equal(0f, Time.timeScale);
         Assert.False(radar.enabled);
         Assert.True(Variables.isPaused);
+        Hud.OnPauseClick();
         resume.BtnOnClick();
         Host.Step();
         Assert.Equal(1f, Time.timeScale);
@@ -36,6 +37,8 @@ public class PanelTests : GameTest
         Assert.NotNull(GameObject.FindWithTag("Joystick"));
         Assert.Null(GameObject.FindWithTag("LevelExit"));
         Assert.Equal(GameManager.GameState.GAMEPLAY, State);
+        Pause("btn_Resume");
+        Assert.Equal(0f, Time.timeScale);
     }
 
     [Fact]
