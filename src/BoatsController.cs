@@ -51,7 +51,7 @@ public class BoatsController : NPCAlly {
             isActive = true;
             // Each time the player comes near, the woman gets the idle controller and the avatar.
             // The avatar line after both branches relies on an Animator existing by then.
-            human = NPCTransform.FindChild("Woman");
+            Transform human = NPCTransform.FindChild("Woman");
             if (human) {
                 if (!human.gameObject.GetComponent<Animator> ()) {
                     Animator anim = human.gameObject.AddComponent<Animator> ();
@@ -168,7 +168,7 @@ public class BoatsController : NPCAlly {
 
     /// <summary>
     /// count tracks progress: 0 before the lookup, 1 after it, 2 once thrown, and -1 once the
-    /// career mission is counted. So neither the throw nor the career decrement repeats.
+    /// mission is counted. So neither the throw nor the count repeats.
     /// </summary>
     public void ThrowHumanDown() {
         if (count == 0) {
@@ -220,7 +220,8 @@ public class BoatsController : NPCAlly {
                 Variables.killCount = 0;
                 Camera.main.GetComponent<GameOverManager> ().LevelComplete ();
             }
-        } else if (Variables.currentModeType.Equals (Variables.ModeType.FREEMODE)) {
+        } else if (Variables.currentModeType.Equals (Variables.ModeType.FREEMODE) && count >= 1) {
+            count = -1;
             Variables.currentMissionCount++;
             Variables.killCount = Variables.currentMissionCount;
             GameObject.FindWithTag ("Hud").GetComponent<EventHandler> ().SetKillCount ();

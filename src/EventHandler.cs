@@ -480,7 +480,7 @@ public class EventHandler : MonoBehaviour {
 	}
 
 	public void OnGrabClick() {
-		if (Variables.isHumanArea) {
+		if (Variables.isHumanArea || Variables.isEatableFishArea) {
 			GameObject.FindWithTag("Player").GetComponent<PlayerController>().GrabAttack();
 		} else {
 			GameObject.FindWithTag("Player").GetComponent<PlayerController>().BiteAttack();

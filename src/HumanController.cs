@@ -111,15 +111,15 @@ public class HumanController : NPCAlly {
             Variables.isHumanArea=true;
             if(GameObject.FindWithTag("Hud"))
                 GameObject.FindWithTag("Hud").GetComponent<EventHandler>().SetBtnImage();
-            // The escape starts once. Any pending slow-down is cancelled so fleeing does not stop
-            // early.
+            // The escape starts once. Any pending slow-down is cancelled on every touch so fleeing
+            // does not stop early.
             if(!isEscaping){
 
                 isEscaping=true;
                 take_turn = true;
-                CancelInvoke("SlowDownSwimSpeed");
                 SpeedUpSwimSpeed();
             }
+            CancelInvoke("SlowDownSwimSpeed");
             // Moves the level 0 tutorial from step 1 to step 2 and hides the attack panel after 4
             // seconds.
             if(!UserPrefs.isTutorialFinished && UserPrefs.currentLevel.Equals(0) && Variables.currentTutorial.Equals(1)){

@@ -25,10 +25,10 @@ public class LevelCompleteListener : MonoBehaviour
         // The unlock count advances only when the level just beaten is the highest unlocked one.
         // For example, a count of 5 after finishing index 4 becomes 6. Replays of earlier levels
         // and the last level leave it unchanged.
-        if (UserPrefs.unlockLevelsArrays[0] == UserPrefs.currentLevel + 1 &&
+        if (UserPrefs.unlockLevelsArrays[UserPrefs.currentEpisode - 1] == UserPrefs.currentLevel + 1 &&
             UserPrefs.currentLevel < 17)
 		{
-			UserPrefs.unlockLevelsArrays[0] = UserPrefs.unlockLevelsArrays[0] + 1;
+			UserPrefs.unlockLevelsArrays[UserPrefs.currentEpisode - 1] = UserPrefs.unlockLevelsArrays[UserPrefs.currentEpisode - 1] + 1;
 		}
         // Saving here keeps the unlock even if the player leaves without pressing a button.
         UserPrefs.Save();
@@ -119,6 +119,7 @@ public class LevelCompleteListener : MonoBehaviour
                 // currentEpisode is 1-based, so index currentEpisode is the slot of the following
                 // episode.
                 UserPrefs.episodeUnlockArray[UserPrefs.currentEpisode] = true;
+                UserPrefs.currentEpisode += 1;
                 UserPrefs.currentLevel = 0;
                 UserPrefs.Save();
                 setMissionType();

@@ -11,7 +11,7 @@ public class LevelExitListener : MonoBehaviour
     void Start()
     {
         manager = GameObject.FindWithTag("Manager");
-        if(gameObject.name.Equals("btnCancel"))
+        if(gameObject.name.Equals("btn_Cancel"))
         {
             SingeltonBase<SubMenuManager>.Instance.EnableBackground();
         }

@@ -200,6 +200,7 @@ public class LevelFailListener : MonoBehaviour
                 // Index currentEpisode is the following episode's slot. Saving before loading
                 // keeps the unlock.
                 UserPrefs.episodeUnlockArray[UserPrefs.currentEpisode] = true;
+                UserPrefs.currentEpisode += 1;
                 UserPrefs.currentLevel = 0;
                 UserPrefs.Save();
                 setMissionType();

@@ -26,8 +26,8 @@ public class LevelSettingsListener : MonoBehaviour {
             references = GameObject.FindWithTag("Referrer").GetComponent<ReferenceScript>();
         }
 
-        // Only the SoundToggle instance enables the background and sets the sound icon. This runs
-        // once per panel, not once per button.
+        // Only the SoundToggle instance enables the background and sets the sound and music icons.
+        // This runs once per panel, not once per button.
         if(gameObject.name.Equals("SoundToggle")) {
             SingeltonBase<SubMenuManager>.Instance.EnableBackground();
 
@@ -36,6 +36,7 @@ public class LevelSettingsListener : MonoBehaviour {
             } else {
                 btnSound.GetComponent<Image>().sprite = references.GetSprite("sound-on");
             }
+            btnMusic.GetComponent<Image>().sprite = references.GetSprite(UserPrefs.isMusic ? "music-on" : "music-off");
         }
     }
 

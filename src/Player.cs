@@ -217,7 +217,7 @@ public class Player : MonoBehaviour
 			{
 				if (!surfaceWaterEffect.isPlaying)
 					surfaceWaterEffect.Play();
-				surfaceWaterEffect.emissionRate = 4*Mathf.Ceil(joystick.position.y*10);
+				surfaceWaterEffect.emissionRate = 4*Mathf.Ceil(Mathf.Abs(joystick.position.y)*10);
 			}
 			else
 			{
@@ -296,7 +296,7 @@ public class Player : MonoBehaviour
                     // Every enemy in reach takes 5 damage, and the camera ends up on the last one
                     // hit.
                     crashes[i].GetComponent<NPCEnemy>().getHit(5);
-                    Vector3 attackPos = new Vector3(crashes[i].transform.position.x + Random.Range(-1, 1), crashes[i].transform.position.y, crashes[i].transform.position.z);
+                    Vector3 attackPos = new Vector3(crashes[i].transform.position.x + Random.Range(-1, 2), crashes[i].transform.position.y, crashes[i].transform.position.z);
                     Quaternion dir = transform.rotation;
                     GameObject cameraHelper = new GameObject();
                     cameraHelper.transform.position = attackPos;

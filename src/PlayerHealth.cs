@@ -48,8 +48,8 @@ public class PlayerHealth
     public void regenerateHealth()
     {
 
-        // Regains one point per call and stops at 100.
-        if (currentHealth < 100)
+        // Regains one point per call and stops at the total.
+        if (currentHealth < totalhealth)
         {
             currentHealth += 1;
         }

@@ -111,12 +111,12 @@ public class SharkController : NPCEnemy
                     Invoke("ResetAttack", delay);
                 }
             }
-            else if (Vector3.Distance(playerTransform.position, NPCTransform.position) < 110)
+            else if (Vector3.Distance(playerTransform.position, NPCTransform.position) < 80)
             {
                 isPosCalculated = false;
                 chasePlayer();
             }
-            else if (Vector3.Distance(playerTransform.position, NPCTransform.position) < 80)
+            else if (Vector3.Distance(playerTransform.position, NPCTransform.position) < 110)
             {
                 isPosCalculated = false;
                 navigate();

@@ -57,6 +57,7 @@ public class BoatTests : GameTest
         Host.Run(0.2f);
         Assert.Null(woman.parent);
         Assert.False(fire.gameObject.activeSelf);
+        Touch(boat, DetectionSphere);
         for (int i = 0; i < 200 && woman.position.y > 112f; i++)
         {
             Assert.Null(woman.GetComponent<HumanController>());
@@ -64,6 +65,25 @@ public class BoatTests : GameTest
         }
         Assert.NotNull(woman.GetComponent<HumanController>());
         Assert.True(woman.GetComponent<HumanController>().isActive);
+    }
+
+    [Fact]
+    public void FreeModeCountsABoatOnceWhenABiteThrowsTheWomanBeforeTheJumpsDelayedHit()
+    {
+        Variables.currentModeType = Variables.ModeType.FREEMODE;
+        PlayLevel(1, Constants.LevelType.KILLING);
+        Variables.currentMissionCount = 0;
+        GameObject boat = Spawn(Builders.Boat(), new Vector3(0f, 4f, 3f));
+        Touch(boat, DetectionSphere);
+        Host.Step();
+        Player.GetComponent<RotatePlayerUpDown>().Jump = true;
+        boat.SendMessage("OnCollisionStay", new Collision(PlayerBody));
+        boat.transform.position = Player.transform.position + new Vector3(0f, 4f, 3f);
+        Hud.OnGrabClick();
+        Host.Run(1f);
+        Assert.Equal(1, Variables.currentMissionCount);
+        Host.Run(4f);
+        Assert.Equal(1, Variables.currentMissionCount);
     }
 
     [Fact]

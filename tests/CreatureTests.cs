@@ -18,9 +18,12 @@ public class CreatureTests : GameTest
         PlayLevel(1, Constants.LevelType.ANIMAL_KILLING);
         Variables.currentMissionCount = 1;
         GameObject shark = Tagged("Enemy")[0];
-        shark.transform.position = new Vector3(15f, 110f, 2f);
+        shark.transform.position = Player.transform.position + new Vector3(0f, 0f, 90f);
         Assert.Equal(0f, Stride(shark));
         Touch(shark, DetectionSphere);
+        // Between 80 and 110 units away an awake shark only wanders, at half its speed.
+        Assert.Equal(0.02f, Stride(shark), 3);
+        shark.transform.position = new Vector3(15f, 110f, 2f);
         Host.Run(20);
         Assert.True(Vector3.Distance(shark.transform.position, Player.transform.FindChild("AttackPosition2").position) < 1f);
         Assert.True(Hud.playerHealthBar.fillAmount < 1f);
@@ -186,19 +189,20 @@ public class CreatureTests : GameTest
     }
 
     [Theory]
-    [InlineData(true)]
-    [InlineData(false)]
-    public void SecondTouchWithinSixSecondsCancelsThePendingSlowDown(bool dolphin)
+    [InlineData("Dolphin", 0.15f)]
+    [InlineData("TropicalFish", 0.15f)]
+    [InlineData("Swimmer", 0.1f)]
+    public void SecondTouchWithinSixSecondsCancelsThePendingSlowDown(string kind, float fleeStride)
     {
         PlayLevel(1, Constants.LevelType.KILLING);
-        GameObject fish = Spawn(dolphin ? Builders.Dolphin() : Builders.TropicalFish(), new Vector3(0f, 0f, 10f));
-        Touch(fish, DetectionSphere);
-        Touch(fish, PlayerBody);
-        Leave(fish, PlayerBody);
+        GameObject creature = Spawn(kind == "Dolphin" ? Builders.Dolphin() : kind == "TropicalFish" ? Builders.TropicalFish() : Builders.Swimmer("Male"), new Vector3(0f, 0f, 10f));
+        Touch(creature, DetectionSphere);
+        Touch(creature, PlayerBody);
+        Leave(creature, PlayerBody);
         Host.Run(3);
-        Touch(fish, PlayerBody);
+        Touch(creature, PlayerBody);
         Host.Run(4);
-        Assert.Equal(0.15f, Stride(fish), 3);
+        Assert.Equal(fleeStride, Stride(creature), 3);
     }
 
     [Fact]

@@ -25,7 +25,11 @@ public class PanelTests : GameTest
     {
         PlayLevel(0, Constants.LevelType.HUMAN_KILLING);
         Radar radar = GameObject.FindWithTag("Radar").GetComponent<Radar>();
+        GameObject dim = new GameObject("Background");
+        dim.SetActive(false);
+        SubMenuManager.Instance.background = dim;
         LevelExitListener resume = Pause("btn_Resume");
+        Assert.True(dim.activeSelf);
         Assert.Equal(0f, Time.timeScale);
         Assert.False(radar.enabled);
         Assert.True(Variables.isPaused);
@@ -73,12 +77,14 @@ public class PanelTests : GameTest
     }
 
     [Theory]
-    [InlineData(5, 4, 6)]
-    [InlineData(5, 2, 5)]
-    [InlineData(18, 17, 18)]
-    public void LevelCompleteUnlocksOnlyAfterTheHighestOpenLevelOncePerPanel(int open, int level, int unlocked)
+    [InlineData(5, 4, 6, 1)]
+    [InlineData(5, 4, 6, 2)]
+    [InlineData(5, 2, 5, 1)]
+    [InlineData(18, 17, 18, 1)]
+    public void LevelCompleteUnlocksOnlyAfterTheHighestOpenLevelOncePerPanel(int open, int level, int unlocked, int episode)
     {
-        UserPrefs.unlockLevelsArrays[0] = open;
+        UserPrefs.currentEpisode = episode;
+        UserPrefs.unlockLevelsArrays[episode - 1] = open;
         PlayLevel(level, Constants.LevelType.HUMAN_KILLING);
         GameOverManager end = Camera.main.GetComponent<GameOverManager>();
         end.LevelComplete();
@@ -86,25 +92,35 @@ public class PanelTests : GameTest
         Host.Step(2);
         Assert.Single(Tagged("LevelComplete"));
         UserPrefs.Load();
-        Assert.Equal(unlocked, UserPrefs.unlockLevelsArrays[0]);
+        Assert.Equal(unlocked, UserPrefs.unlockLevelsArrays[episode - 1]);
     }
 
     [Theory]
-    [InlineData(8, 1, 9, Constants.LevelType.BOAT_DESTRUCTION, Builders.Gameplay)]
-    [InlineData(17, 1, 0, Constants.LevelType.HUMAN_KILLING, Builders.Gameplay)]
-    [InlineData(17, 2, 17, Constants.LevelType.KILLING, Builders.Menu)]
-    public void NextPlaysTheNextLevelOrOpensTheNextEpisodeOrGoesToTheMenu(int level, int episode, int next, Constants.LevelType type, string scene)
+    [InlineData(8, 1, 9, Constants.LevelType.BOAT_DESTRUCTION, Builders.Gameplay, false)]
+    [InlineData(17, 1, 0, Constants.LevelType.HUMAN_KILLING, Builders.Gameplay, false)]
+    [InlineData(17, 1, 0, Constants.LevelType.HUMAN_KILLING, Builders.Gameplay, true)]
+    [InlineData(17, 2, 17, Constants.LevelType.KILLING, Builders.Menu, false)]
+    public void NextPlaysTheNextLevelOrOpensTheNextEpisodeOrGoesToTheMenu(int level, int episode, int next, Constants.LevelType type, string scene, bool fromFail)
     {
         UserPrefs.currentEpisode = episode;
         PlayLevel(level, Constants.LevelType.KILLING);
-        Open(GameManager.GameState.LEVELCOMPLETE);
-        GameObject.FindWithTag("LevelComplete").GetComponent<LevelCompleteListener>().onNextBtnClick();
+        if (fromFail)
+        {
+            Open(GameManager.GameState.LEVELFAIL);
+            GameObject.FindWithTag("LevelFail").GetComponent<LevelFailListener>().NextLevel();
+        }
+        else
+        {
+            Open(GameManager.GameState.LEVELCOMPLETE);
+            GameObject.FindWithTag("LevelComplete").GetComponent<LevelCompleteListener>().onNextBtnClick();
+        }
         Host.Step(3);
         Assert.Equal(next, UserPrefs.currentLevel);
         Assert.Equal(type, Constants.currentLevelType);
         Assert.Equal(scene, Application.loadedLevelName);
         UserPrefs.Load();
         Assert.Equal(level == 17 && episode == 1, UserPrefs.episodeUnlockArray[1]);
+        Assert.Equal(level == 17 && episode == 1 ? 2 : episode, UserPrefs.currentEpisode);
     }
 
     [Theory]
