@@ -14,7 +14,7 @@ public class CSharpFPS : MonoBehaviour
 	void Start()
 	{	
 		fps = GetComponent<Text>();
-		if( !(bool)fps)
+		if( !fps)
 		{
 			print("FramesPerSecond needs a GUIText component!");
 			// Without a Text, timeleft stays 0 and Update would write to a null label.

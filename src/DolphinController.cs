@@ -107,7 +107,7 @@ public class DolphinController : NPCAlly {
         NPCTransform.parent = playerMouth;
         NPCTransform.localPosition = new Vector3 (0, 0, 0);
         NPCTransform.localRotation=playerMouth.localRotation;
-        NPCTransform.transform.eulerAngles=new Vector3(0,180,0);
+        NPCTransform.eulerAngles=new Vector3(0,180,0);
         enabled=false;
         float deathDelay = 2.5f;
         if(GameObject.FindGameObjectWithTag("Radar")){

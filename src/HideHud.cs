@@ -16,7 +16,7 @@ public class HideHud : MonoBehaviour
 	}
 
 	private void hidehud(){
-		GameObject.FindWithTag("Hud").gameObject.SetActive(false);
+		GameObject.FindWithTag("Hud").SetActive(false);
 
 	}
 

@@ -236,7 +236,7 @@ public class HumanController : NPCAlly {
         }
         NPCTransform.localPosition = Vector3.zero;
         NPCTransform.localRotation=playerMouth.localRotation;
-        NPCTransform.transform.eulerAngles=new Vector3(0,180,0);
+        NPCTransform.eulerAngles=new Vector3(0,180,0);
         // After the last career target, killCount was set to 0 above, so that body is not
         // destroyed. In free mode killCount is positive after the increment.
         if(Variables.killCount > 0)

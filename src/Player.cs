@@ -60,7 +60,7 @@ public class Player : MonoBehaviour
 		// Both effect children must exist under the player with exactly these names.
 		surfaceWaterEffect = playerTransform.FindChild(surfaceWaterEffectStr).GetComponent<ParticleSystem>();
 		underSurfaceWaterEffect = playerTransform.FindChild(underSurfaceWaterEffectStr).GetComponent<ParticleSystem>();
-        eventHandler = GameObject.FindWithTag("Hud").GetComponent<EventHandler>() as EventHandler;
+        eventHandler = GameObject.FindWithTag("Hud").GetComponent<EventHandler>();
         // Clears the shared death flag so a new level starts alive.
         Variables.isDead = false;
 
