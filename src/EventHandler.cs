@@ -520,15 +520,12 @@ public class EventHandler : MonoBehaviour {
 	}
 
 	public void SetBtnImage() {
-		string normalSprite = string.Empty;
-		string pressedSprite = string.Empty;
-		normalSprite = "attack-up";
-		pressedSprite = "attack-p";
+		string normalSprite = "attack-up";
+		string pressedSprite = "attack-p";
 		Sprite btnNormal = spriteReferences.GetSprite(normalSprite);
 		Sprite btnPressed = spriteReferences.GetSprite(pressedSprite);
 		triggerButton.GetComponent<UnityEngine.UI.Image>().sprite = btnNormal;
-		SpriteState spriteState; 
-		spriteState = new SpriteState();
+		SpriteState spriteState = new SpriteState();
 		spriteState.pressedSprite = btnPressed;
 		triggerButton.GetComponent<UnityEngine.UI.Button>().spriteState = spriteState; 
 	}

@@ -204,7 +204,6 @@ public class HumanController : NPCAlly {
         NPCTransform.parent = playerMouth;
         NPCTransform.localPosition = Vector3.zero;
         string sound_male="Male";
-        string sound_female="Female";
 
         // Contains is case-sensitive, so "Female" names do not match "Male" and get the other
         // sound.
@@ -216,8 +215,6 @@ public class HumanController : NPCAlly {
         if (NPCTransform.GetComponent<BoxCollider> () && NPCTransform.GetComponent<BoxCollider> ().enabled)
             Physics.IgnoreCollision (NPCTransform.GetComponent<BoxCollider> (), playerTransform.GetComponent<CapsuleCollider> ());
         Variables.isHumanArea = false;
-
-        float deathDelay = 1.5f;
 
         Instantiate(Resources.Load("Effects/BloodCloud"), NPCTransform.position,NPCTransform.rotation);
         Handheld.Vibrate();

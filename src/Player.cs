@@ -55,11 +55,9 @@ public class Player : MonoBehaviour
 		attacking_position_controller = GetComponent<AttackingPositionController>();
 
         
-		string surfaceWaterEffectStr="SurfaceWaterEffect";
-		string underSurfaceWaterEffectStr="UnderSurfaceWaterEffect";
 		// Both effect children must exist under the player with exactly these names.
-		surfaceWaterEffect = playerTransform.FindChild(surfaceWaterEffectStr).GetComponent<ParticleSystem>();
-		underSurfaceWaterEffect = playerTransform.FindChild(underSurfaceWaterEffectStr).GetComponent<ParticleSystem>();
+		surfaceWaterEffect = playerTransform.FindChild("SurfaceWaterEffect").GetComponent<ParticleSystem>();
+		underSurfaceWaterEffect = playerTransform.FindChild("UnderSurfaceWaterEffect").GetComponent<ParticleSystem>();
         eventHandler = GameObject.FindWithTag("Hud").GetComponent<EventHandler>();
         // Clears the shared death flag so a new level starts alive.
         Variables.isDead = false;
