@@ -101,7 +101,7 @@ public class BoatsController : NPCAlly {
         SoundManager.Instance.playNonLivingSound(0);
         Handheld.Vibrate();
         shakeObject.shakeObject ();
-        // Worked: starting at 2, the first two calls only count down to 0. The third call finds 0
+        // Starting at 2, the first two calls only count down to 0. The third call finds 0
         // and throws the woman.
         if (boatHits > 0) {
             boatHits--;
@@ -187,7 +187,7 @@ public class BoatsController : NPCAlly {
             int force = 260;
             human.gameObject.AddComponent<Rigidbody> ();
             boat.gameObject.AddComponent<Rigidbody> ();
-            // Worked: with force 260 the woman gets 260 upward plus 260 along the player's facing.
+            // With force 260 the woman gets 260 upward plus 260 along the player's facing.
             // The boat gets half that lift.
             human.GetComponent<Rigidbody> ().AddForce (NPCTransform.up * force + playerTransform.forward * force);
             boat.GetComponent<Rigidbody> ().AddForce (NPCTransform.up * force * 0.5f + playerTransform.forward * force);

@@ -40,7 +40,7 @@ public class HumanController : NPCAlly {
         
         float detectionRange = 1.5f;
         float attackRange = 3f;
-        // Escape speed grows with the level. Worked: at level 4, 5 + 4/2 gives 7.
+        // Escape speed grows with the level. At level 4, 5 + 4/2 gives 7.
         float baseSpeed=baseEscapeSpeed + UserPrefs.currentLevel/2;
         float ascendFactor = 0.1f;
         float deathSpeedFactor = 5f;
