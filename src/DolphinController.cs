@@ -88,8 +88,8 @@ public class DolphinController : NPCAlly {
         Variables.isEatableFishArea = false;
         Instantiate(Resources.Load("Effects/BloodCloud"), playerTransform.position + playerTransform.forward * 2, NPCTransform.rotation);
         Handheld.Vibrate();
-        // For example, in a dolphin-eating level with a mission count of 3, this leaves 2. Reaching 0
-        // completes the level.
+        // For example, in a dolphin-eating level with a mission count of 3, this leaves 2.
+        // Reaching 0 completes the level.
         if(Constants.currentLevelType.Equals(Constants.LevelType.DOLPHIN_EATING)){
             Variables.currentMissionCount--;
             Variables.killCount=Variables.currentMissionCount;
